@@ -444,6 +444,8 @@ namespace DalsaBex
                     // current image is kept.
                     Pic = Pic + PSTR.Substring(0, 4) + "-" + PSTR.Substring(PSTR.Length - 4, 4);
                     Pic += ".jpg";
+                    Pic = Pic.Replace('\\', Path.DirectorySeparatorChar);
+                    Unavail = Unavail.Replace('\\', Path.DirectorySeparatorChar);
                     if (System.IO.File.Exists(Pic))
                     {
                         DynaClass.FormArray[SrcAddr].BoardPic.Image = Image.FromFile(Pic);

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.IO;
 using System.Drawing;
-using DynaClass;
+using static DalsaBex.DynaClass;
 
 namespace DalsaBex
 {
@@ -293,9 +293,37 @@ namespace DalsaBex
             }
         }
 
+        /// <summary>
+        /// Reads the box's value in its current display type and shows it again in the clicked one.
+        /// </summary>
         private void mnuChangeDisplay_Click(object sender, EventArgs e)
         {
- 
+            ToolStripMenuItem mnuItem = (ToolStripMenuItem)sender;
+            ContextMenuStrip ctxMenu = (ContextMenuStrip)mnuItem.Owner;
+            TextBox CC = (TextBox)ctxMenu.SourceControl;
+            Tag_CText_Properties Tmp = (Tag_CText_Properties)CC.Tag;
+            int[] Bases = { 2, 10, 10, 16 };
+            Int64 Value;
+            try
+            {
+                Value = Convert.ToInt64(CC.Text, Bases[(int)Tmp.DispType]);
+            }
+            catch
+            {
+                return;
+            }
+            // Binary, Decimal, Signed Decimal and Hex stand at menu places 3 to 6, in enum order.
+            Tmp.DispType = (DisplayType_CText)(ctxMenu.Items.IndexOf(mnuItem) - 3);
+            SkipMe = true;
+            DisplayToCTextInFormat(Value, Tmp.NumBits, Tmp.DispType, CC);
+            SkipMe = false;
+            foreach (ToolStripItem Item in ctxMenu.Items)
+            {
+                if (Item is ToolStripMenuItem)
+                {
+                    ((ToolStripMenuItem)Item).Checked = (Item == mnuItem);
+                }
+            }
         }
 
         /// <summary>
@@ -723,7 +751,7 @@ namespace DalsaBex
                     {
                         int NumBytes = ((Tag_StrText_Properties)((System.Windows.Forms.TextBox)sender).Tag).NumBytes;
                         MemValue = ((Tag_StrText_Properties)((System.Windows.Forms.TextBox)sender).Tag).MemLoc;
-                        if (((Tag_StrText_Properties)((StrTextBox)sender).Tag).DispType == DisplayType_StrText.ASCII)
+                        if (((Tag_StrText_Properties)((StrTextBox)sender).Tag).DispType == DisplayType_StrText.Ascii)
                         {
                             // In ASCII mode the text is cut or space-padded to exactly NumBytes
                             // characters, so every byte in the field is written.
@@ -1439,8 +1467,8 @@ namespace DalsaBex
                         }
                     }
                 }
-                CreateS19File();
             }
+            CreateS19File();
         }
 
         /// <summary>
@@ -1475,7 +1503,7 @@ namespace DalsaBex
             TBControl.Text = "";
             foreach (Byte Val in BList)
             {
-                if (DT == DisplayType_StrText.ASCII)
+                if (DT == DisplayType_StrText.Ascii)
                 {
                     TBControl.Text += Char.ConvertFromUtf32(Val);
                 }

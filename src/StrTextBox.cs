@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace DalsaBex
+{
+    public class StrTextBox : TextBox
+    {
+    }
+}
