@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using CyUSB;
+using DalsaBex;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DalsaBex.Tests
+{
+    /// <summary>
+    /// Runs the program's windows on one thread, as Program does, with a data folder and an
+    /// adapter script of the test's own.
+    /// </summary>
+    public static class Ui
+    {
+        private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+        public static string DataDir;
+        public static Main MainWindow;
+
+        static Ui()
+        {
+            Thread T = new Thread(() => { foreach (Action A in Work.GetConsumingEnumerable()) A(); });
+            T.SetApartmentState(ApartmentState.STA);
+            T.IsBackground = true;
+            T.Start();
+        }
+
+        public static void Run(Action A)
+        {
+            Exception Error = null;
+            ManualResetEventSlim Done = new ManualResetEventSlim();
+            Work.Add(() => { try { A(); } catch (Exception E) { Error = E; } Done.Set(); });
+            Done.Wait();
+            if (Error != null) ExceptionDispatchInfo.Capture(Error).Throw();
+        }
+
+        /// <summary>
+        /// Starts the program on a fresh data folder with the given script lines (null: no adapter).
+        /// </summary>
+        public static void Start(params string[] Script)
+        {
+            Run(() =>
+            {
+                if (MainWindow != null) MainWindow.Dispose();
+                DataDir = Path.Combine(Path.GetTempPath(), "dalsabex-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(Path.Combine(DataDir, "Configuration"));
+                Registry.CurrentUser.CreateSubKey(@"Software\Solsavel Brass\SolteLor").SetValue("Data", DataDir);
+                string ScriptFile = Path.Combine(DataDir, "bus.script");
+                if (Script != null) File.WriteAllLines(ScriptFile, Script);
+                Environment.SetEnvironmentVariable("C4UFX_SCRIPT", Script == null ? null : ScriptFile);
+                Array.Clear(DynaClass.FormArray, 0, 256);
+                Array.Clear(DynaClass.ConfigFormArray, 0, 256);
+                CAN_Interface.CANInterfaceStatus = CAN_Interface.CANSTAT.UNKNOWN;
+                CAN_Interface.ProcessLiveCAN(true);
+                MainWindow = new Main();
+                MainWindow.Show();
+                Pump(300);
+            });
+        }
+
+        /// <summary>
+        /// Lets the windows work until the condition holds or the time runs out.
+        /// </summary>
+        public static bool Pump(int Ms, Func<bool> Until = null)
+        {
+            DateTime End = DateTime.Now.AddMilliseconds(Ms);
+            while (DateTime.Now < End)
+            {
+                Application.DoEvents();
+                if (Until != null && Until()) return true;
+                Thread.Sleep(10);
+            }
+            return Until == null || Until();
+        }
+
+        public static string[] Traffic()
+        {
+            return ((ListBox)Main.CANFormPntr.Controls["CANData"]).Items.Cast<string>().ToArray();
+        }
+
+        public static bool Shown(Control Parent, string Name)
+        {
+            return Parent.Controls.Find(Name, true).Single().Visible;
+        }
+
+        public static void Click(Control Parent, string Name)
+        {
+            ((Button)Parent.Controls.Find(Name, true).Single()).PerformClick();
+        }
+
+        public static void WriteData(string Name, params string[] Lines)
+        {
+            File.WriteAllLines(Path.Combine(DataDir, "Configuration", Name), Lines);
+        }
+    }
+}
