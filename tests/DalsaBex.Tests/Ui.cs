@@ -61,7 +61,6 @@ namespace DalsaBex.Tests
                 CAN_Interface.ProcessLiveCAN(true);
                 MainWindow = new Main();
                 MainWindow.Show();
-                Pump(300);
             });
         }
 
@@ -93,6 +92,35 @@ namespace DalsaBex.Tests
         public static void Click(Control Parent, string Name)
         {
             ((Button)Parent.Controls.Find(Name, true).Single()).PerformClick();
+        }
+
+        /// <summary>
+        /// Answers the program's next modal dialogs in turn: each answer is the button's text,
+        /// after a '|' the file name to type first.
+        /// </summary>
+        public static void Answer(params string[] Answers)
+        {
+            ConcurrentQueue<string> Left = new ConcurrentQueue<string>(Answers);
+            Form Last = null;
+            System.Windows.Forms.Timer T = new System.Windows.Forms.Timer { Interval = 100 };
+            T.Tick += (s, e) =>
+            {
+                Form F = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f != Last && f.Visible);
+                string A;
+                if (F == null || !Left.TryDequeue(out A)) return;
+                Last = F;
+                string[] Parts = A.Split('|');
+                Control[] All = Descendants(F);
+                if (Parts.Length > 1) All.OfType<ComboBox>().First().Text = Parts[1];
+                All.OfType<Button>().First(b => b.Text.Replace("&", "") == Parts[0]).PerformClick();
+                if (Left.IsEmpty) T.Dispose();
+            };
+            T.Start();
+        }
+
+        private static Control[] Descendants(Control C)
+        {
+            return C.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c))).ToArray();
         }
 
         public static void WriteData(string Name, params string[] Lines)
