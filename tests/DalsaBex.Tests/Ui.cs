@@ -49,6 +49,8 @@ namespace DalsaBex.Tests
             Run(() =>
             {
                 if (MainWindow != null) MainWindow.Dispose();
+                Answer();
+                while (Answers.TryDequeue(out string Old)) { }
                 DataDir = Path.Combine(Path.GetTempPath(), "dalsabex-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(Path.Combine(DataDir, "Configuration"));
                 Registry.CurrentUser.CreateSubKey(@"Software\Solsavel Brass\SolteLor").SetValue("Data", DataDir);
@@ -94,28 +96,36 @@ namespace DalsaBex.Tests
             ((Button)Parent.Controls.Find(Name, true).Single()).PerformClick();
         }
 
+        private static readonly ConcurrentQueue<string> Answers = new ConcurrentQueue<string>();
+        private static Form LastDialog;
+        private static System.Windows.Forms.Timer DialogTimer;
+
         /// <summary>
         /// Answers the program's next modal dialogs in turn: each answer is the button's text,
-        /// after a '|' the file name to type first.
+        /// after a '|' the file name to type first. A dialog beyond them is closed.
         /// </summary>
-        public static void Answer(params string[] Answers)
+        public static void Answer(params string[] Texts)
         {
-            ConcurrentQueue<string> Left = new ConcurrentQueue<string>(Answers);
-            Form Last = null;
-            System.Windows.Forms.Timer T = new System.Windows.Forms.Timer { Interval = 100 };
-            T.Tick += (s, e) =>
+            foreach (string T in Texts) Answers.Enqueue(T);
+            if (DialogTimer != null) return;
+            DialogTimer = new System.Windows.Forms.Timer { Interval = 100 };
+            DialogTimer.Tick += (s, e) =>
             {
-                Form F = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f != Last && f.Visible);
+                Form F = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f != LastDialog && f.Visible);
                 string A;
-                if (F == null || !Left.TryDequeue(out A)) return;
-                Last = F;
+                if (F == null) return;
+                LastDialog = F;
+                if (!Answers.TryDequeue(out A))
+                {
+                    F.Close();
+                    return;
+                }
                 string[] Parts = A.Split('|');
                 Control[] All = Descendants(F);
-                if (Parts.Length > 1) All.OfType<ComboBox>().First().Text = Parts[1];
+                if (Parts.Length > 1) All.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = Parts[1];
                 All.OfType<Button>().First(b => b.Text.Replace("&", "") == Parts[0]).PerformClick();
-                if (Left.IsEmpty) T.Dispose();
             };
-            T.Start();
+            DialogTimer.Start();
         }
 
         private static Control[] Descendants(Control C)
