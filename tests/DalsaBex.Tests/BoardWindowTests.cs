@@ -9,7 +9,7 @@ using static DalsaBex.Tests.Ui;
 
 namespace DalsaBex.Tests
 {
-    public class BoardWindowTests
+    public class BoardWindowTests : Ui.Test
     {
         private const string Name5 = "18EFFF05 FF 00 01 02 40 01 02 03";
 

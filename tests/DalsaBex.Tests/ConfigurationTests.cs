@@ -10,7 +10,7 @@ using static DalsaBex.Tests.Ui;
 
 namespace DalsaBex.Tests
 {
-    public class ConfigurationTests
+    public class ConfigurationTests : Ui.Test
     {
         private static readonly string[] Layout = {
             "CMEM,0x800,0x40,0x10", "TAB,Settings,230,10,480,200",

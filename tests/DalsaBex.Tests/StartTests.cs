@@ -5,7 +5,7 @@ using static DalsaBex.Tests.Ui;
 
 namespace DalsaBex.Tests
 {
-    public class StartTests
+    public class StartTests : Ui.Test
     {
         [Fact]
         public void ExampleBoardIsFoundAndAnswersThePartCodeRequest()

@@ -23,9 +23,24 @@ namespace DalsaBex.Tests
         private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
         public static string DataDir;
         public static Main MainWindow;
+        private static object SavedData;
+
+        /// <summary>
+        /// Puts back the user's own data folder after each test.
+        /// </summary>
+        public abstract class Test : IDisposable
+        {
+            public void Dispose()
+            {
+                RegistryKey Key = Registry.CurrentUser.OpenSubKey(@"Software\Solsavel Brass\SolteLor", true);
+                if (SavedData == null) Key.DeleteValue("Data", false); else Key.SetValue("Data", SavedData);
+                Key.Close();
+            }
+        }
 
         static Ui()
         {
+            SavedData = Registry.CurrentUser.CreateSubKey(@"Software\Solsavel Brass\SolteLor").GetValue("Data");
             Thread T = new Thread(() => { foreach (Action A in Work.GetConsumingEnumerable()) A(); });
             T.SetApartmentState(ApartmentState.STA);
             T.IsBackground = true;
@@ -53,7 +68,7 @@ namespace DalsaBex.Tests
                 while (Answers.TryDequeue(out string Old)) { }
                 DataDir = Path.Combine(Path.GetTempPath(), "dalsabex-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(Path.Combine(DataDir, "Configuration"));
-                Registry.CurrentUser.CreateSubKey(@"Software\Solsavel Brass\SolteLor").SetValue("Data", DataDir);
+                Registry.CurrentUser.OpenSubKey(@"Software\Solsavel Brass\SolteLor", true).SetValue("Data", DataDir);
                 string ScriptFile = Path.Combine(DataDir, "bus.script");
                 if (Script != null) File.WriteAllLines(ScriptFile, Script);
                 Environment.SetEnvironmentVariable("C4UFX_SCRIPT", Script == null ? null : ScriptFile);
