@@ -32,7 +32,7 @@ namespace DalsaBex.Tests
         {
             public void Dispose()
             {
-                RegistryKey Key = Registry.CurrentUser.OpenSubKey(@"Software\Solsavel Brass\SolteLor", true);
+                RegistryKey Key = Registry.CurrentUser.CreateSubKey(@"Software\Solsavel Brass\SolteLor");
                 if (SavedData == null) Key.DeleteValue("Data", false); else Key.SetValue("Data", SavedData);
                 Key.Close();
             }
