@@ -395,7 +395,7 @@ namespace DalsaBex
                 SendNameFieldForMe();
                 return;
             }
-            else if ((AcceptLegacyFormat && tmpID == RECCANNAMEID) || DestAddr == SrcAddr) //For NAME Field formatted messages i.e. node auto id stuff
+            else if ((AcceptLegacyFormat && tmpID == RECCANNAMEID) || tmpID == 0x18eeff00) //For NAME Field formatted messages i.e. node auto id stuff
             {
                 if (CANMess.Data[0] == NodeID)
                     AddNodeToList(CANMess);
@@ -429,8 +429,12 @@ namespace DalsaBex
                     // type and the last four are the part code, so 1000000 becomes " 1000000",
                     // type " 100" and code "0000".
                     string PSTR = String.Format("{0,8}",Pcode.ToString(""));
-                    // This line and the ones after it index FormArray and ConfigFormArray without
-                    // a null check, unlike the other branches.
+                    // An answer from an address that has no form is ignored, as in the other
+                    // branches.
+                    if (DynaClass.FormArray[SrcAddr] == null)
+                    {
+                        return;
+                    }
                     DynaClass.FormArray[SrcAddr].SetPCodeText(PSTR.Substring(PSTR.Length - 4, 4));
                     DynaClass.FormArray[SrcAddr].SetBTypeText(PSTR.Substring(0, 4));
                     string NewFormName = PSTR.Substring(0, 4) + "-" + PSTR.Substring(PSTR.Length - 4, 4) + "[" + SrcAddr.ToString() + "]";

@@ -257,9 +257,9 @@ namespace DalsaBex
         {
             foreach (Control TempControl in FormArray[Addr].Controls)
             {
-                if (TempControl is TextBox & TempControl.Tag != null)
+                if (TempControl is TextBox & TempControl.Tag is TextBoxProperties)
                 {
-                    if (((TextBoxProperties)TempControl.Tag).Addr == 1)
+                    if (((TextBoxProperties)TempControl.Tag).Addr == Addr)
                     {
                         ((TextBox)TempControl).BackColor = Color.Red;
                     }

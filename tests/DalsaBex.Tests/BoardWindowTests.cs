@@ -41,6 +41,22 @@ namespace DalsaBex.Tests
         }
 
         [Fact]
+        public void StandardNameFrameOpensAWindowAStrayAnswerIsIgnoredAndSendMessageMarksTheBoardsBoxes()
+        {
+            Start("18EEFF05 FF 00 01 02 40 01 02 03", "18EFF905 05 00 BC 61 4F");
+            Run(() =>
+            {
+                WriteData("1234-5679.cfd", "BWLTEXT,0,50,10,80,20,1,B,2,1,0,D,0");
+                Assert.True(Pump(2000, () => FormArray[5] != null && FormArray[5].Text == "1234-5679[5]"));
+                CAN_Interface.ProcessCANMessage(new CyUSB.C4UFX.CANMessage { ID = 0x18EFF906, DLC = 5, Data = new byte[] { 5, 0, 0xBC, 0x61, 0x50, 0, 0, 0 } });
+                Click(FormArray[5], "StartDiag");
+                AddDynTextBox(5, 0, 0, 10, 10, "x");
+                SendMessage(5, 0);
+                Assert.Equal(new[] { "x" }, FormArray[5].Controls.OfType<TextBox>().Where(t => t.BackColor == Color.Red).Select(t => t.Text));
+            });
+        }
+
+        [Fact]
         public void PartCodeAnswerNamesTheBoardAndShowsItsPicture()
         {
             Start(Name5, "18EFF905 05 00 BC 61 4F", "18EFFF06 FF 00 01 02 40 01 02 09", "18EFF906 05 00 BC 61 50");
