@@ -51,6 +51,7 @@ namespace DalsaBex
         /// </summary>
         public static int CANStatus = 900;
         private static bool WasOK = false;
+        private static bool Reinitialising = false;
         public static CANSTAT CANInterfaceStatus = CAN_Interface.CANSTAT.UNKNOWN;
         /// <summary>
         /// While false, received messages are dequeued but neither displayed nor processed.
@@ -108,8 +109,13 @@ namespace DalsaBex
                     else if (Stat == 0)
                     {
                         // CANInit calls back into this method with ForceErr set when a step fails,
-                        // so this path can recurse once per failed init.
-                        CANInit();
+                        // so a check made from within that re-initialisation does not start another.
+                        if (!Reinitialising)
+                        {
+                            Reinitialising = true;
+                            CANInit();
+                            Reinitialising = false;
+                        }
                         SetCANInterfaceError(CAN_Interface.CANSTAT.SENDERR);
                     }
                     else
