@@ -626,7 +626,7 @@ namespace DalsaBex
                             }
                             // The upper limit is 2^NumBits - 1. For example, with 8 bits, 256 is
                             // replaced by MaxValue.
-                            if (Convert.ToUInt32(WrkingStr) >= Math.Pow(2, (double)NumBits))
+                            if (Convert.ToDouble(WrkingStr) >= Math.Pow(2, (double)NumBits))
                             {
                                 System.Media.SystemSounds.Beep.Play();
                                 MessageBox.Show("Your new value cannot exceed the number of bits (" + NumBits.ToString() + ") that this entry is configured for", "Error");
@@ -637,35 +637,38 @@ namespace DalsaBex
                         if (((Tag_CText_Properties)((System.Windows.Forms.TextBox)sender).Tag).DispType == DisplayType_CText.SignedDecimal)
                         {
                             Int32 a;
-                            // A lone "-" is left alone so a negative number can be typed.
-                            // Convert.ToInt64 will throw on it below.
+                            // A lone "-" is left alone so a negative number can be typed. It
+                            // does not parse below, so nothing is written to memory for it.
                             if (WrkingStr.Trim() != "-")
                             {
                                 for (int i = 0; i < WrkingStr.Length; i++)
                                 {
-                                    if ((!Int32.TryParse(WrkingStr.Substring(i, 1),out a)) && i==0 && (!WrkingStr.Substring(i,1).Contains("-")))
+                                    if ((!Int32.TryParse(WrkingStr.Substring(i, 1),out a)) && (i!=0 || !WrkingStr.Substring(i,1).Contains("-")))
                                     {
-                                        WrkingStr = WrkingStr.Replace(WrkingStr.Substring(i, 1), "0");
+                                        WrkingStr = WrkingStr.Remove(i, 1).Insert(i, "0");
                                         ((System.Windows.Forms.TextBox)sender).Text = WrkingStr;
                                         System.Media.SystemSounds.Beep.Play(); ;
                                     }
                                 }
                                 // The signed range for NumBits is -2^(n-1)..2^(n-1)-1. For
                                 // example, 8 bits gives -128..127.
-                                if (Convert.ToInt32(WrkingStr) >= Math.Pow(2, (double)NumBits) / 2)
+                                if (Convert.ToDouble(WrkingStr) >= Math.Pow(2, (double)NumBits) / 2)
                                 {
                                     System.Media.SystemSounds.Beep.Play();
                                     MessageBox.Show("Your new value cannot exceed the number of bits (" + NumBits.ToString() + ") that this entry is configured for taking into account the MSb for negative values", "Error");
                                     ((System.Windows.Forms.TextBox)sender).Text = ((Tag_CText_Properties)((System.Windows.Forms.TextBox)sender).Tag).MaxValue.ToString();
                                 }
-                                else if (Math.Abs(Convert.ToInt32(WrkingStr)) > Math.Pow(2, (double)NumBits) / 2)
+                                else if (Math.Abs(Convert.ToDouble(WrkingStr)) > Math.Pow(2, (double)NumBits) / 2)
                                 {
                                     System.Media.SystemSounds.Beep.Play();
                                     MessageBox.Show("Your new value cannot exceed the number of bits (" + NumBits.ToString() + ") that this entry is configured for taking into account the MSb for negative values", "Error");
                                     ((System.Windows.Forms.TextBox)sender).Text = "-" + ((Math.Pow(2, (double)NumBits) / 2 - 1).ToString());
                                 }
                             }
-                            Result = Convert.ToInt64(((System.Windows.Forms.TextBox)sender).Text, 10);
+                            if (!Int64.TryParse(((System.Windows.Forms.TextBox)sender).Text, out Result))
+                            {
+                                MemValue = -1;
+                            }
                         }
                         if (((Tag_CText_Properties)((System.Windows.Forms.TextBox)sender).Tag).DispType == DisplayType_CText.Hex)
                         {
@@ -754,7 +757,9 @@ namespace DalsaBex
                         if (((Tag_StrText_Properties)((StrTextBox)sender).Tag).DispType == DisplayType_StrText.Ascii)
                         {
                             // In ASCII mode the text is cut or space-padded to exactly NumBytes
-                            // characters, so every byte in the field is written.
+                            // characters, so every byte in the field is written. A character
+                            // that does not fit in a byte becomes '?'.
+                            WrkingStr = System.Text.RegularExpressions.Regex.Replace(WrkingStr, "[^\\x00-\\xFF]", "?");
                             if (WrkingStr.Count() > NumBytes)
                             {
                                 WrkingStr = WrkingStr.Substring(0, NumBytes);

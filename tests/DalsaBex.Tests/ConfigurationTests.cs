@@ -126,6 +126,24 @@ namespace DalsaBex.Tests
         }
 
         [Fact]
+        public void TypingALoneMinusStrayCharactersLongNumbersAndWideCharactersKeepsTheFieldsWorking()
+        {
+            OpenConfig(Layout);
+            Run(() =>
+            {
+                LoadFile(S19);
+                Field(2).Text = "-";
+                Field(2).Text = "-1-";
+                Assert.Equal("-10", Field(2).Text);
+                Answer("OK");
+                Field(1).Text = "12345678901";
+                Assert.Equal("200", Field(1).Text);
+                Field(4).Text = "A\u03A9";
+                Assert.Equal("A?  ", Field(4).Text);
+            });
+        }
+
+        [Fact]
         public void DuplicateDropDownChoiceIsRefusedAndTheContextMenuCopiesPastesAndChangesDisplay()
         {
             OpenConfig(Layout);
