@@ -1061,7 +1061,7 @@ namespace DalsaBex
                             ((System.Windows.Forms.CheckBox)MyListControls[i].Value).Checked = true;
                         }
                     }
-                    else
+                    else if (MemLoc != -1)
                     {
                         MemoryList.Add(new ConfigMemory(MemLoc,255));
                     }
@@ -1238,7 +1238,6 @@ namespace DalsaBex
         /// </summary>
         private void button2_Click(object sender, EventArgs e)
         {
-            MemoryList.Clear();
             LoadS19FromFileName();
             if (MemoryList.Count > 0)
             {
@@ -1296,7 +1295,7 @@ namespace DalsaBex
             S19.Add("S0030000");
             if (MemoryList.Count > 0)
             {
-                int LastAddr = 0;
+                int LastAddr = -1;
                 MemoryList.ForEach(delegate(ConfigMemory Tmp)
                 {
                     // A byte joins the current record only if its address follows the previous

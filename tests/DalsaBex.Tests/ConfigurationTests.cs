@@ -110,17 +110,19 @@ namespace DalsaBex.Tests
         [Fact]
         public void S3RecordsLoadAndSaveWithGapsStartingNewRecordsAndNoDateOffset()
         {
-            OpenConfig(new[] { "CMEM,0x800,0x40,-1", "TAB,Settings,230,10,480,200", "CTEXT,0,10,10,80,20,0x800,7,16,H,0,65535,N", "CTEXT,0,40,10,80,20,0x820,7,8,D,0,255,N" });
+            OpenConfig(new[] { "CMEM,0x800,0x40,-1", "TAB,Settings,230,10,480,200", "CTEXT,0,10,10,80,20,0x800,7,16,H,0,65535,N", "CTEXT,0,40,10,80,20,0x820,7,8,D,0,255,N", "CHECKBOX,Enabler,70,10,100,20,-1,0,N" });
             Run(() =>
             {
-                LoadFile("S307000008000709E0", "S3060000082003CE", "S70500000000FA");
+                LoadFile("S3060000000005F4", "S307000008000709E0", "S3060000082003CE", "S70500000000FA");
                 Assert.Equal("709", Field(0).Text);
                 Assert.Equal("3", Field(1).Text);
+                Answer("Cancel");
+                Click(Config, "button2");
                 Field(1).Text = "4";
                 string Out = Path.Combine(DataDir, "out.abc");
                 Answer("Save|" + Out, "No");
                 Click(Config, "button1");
-                Assert.Equal(new[] { "S0 0000 ", "S3 00000800 0709", "S3 00000820 04", "S7 0000216E " }, RecordData(File.ReadAllLines(Out)));
+                Assert.Equal(new[] { "S0 0000 ", "S3 00000000 05", "S3 00000800 0709", "S3 00000820 04", "S7 0000216E " }, RecordData(File.ReadAllLines(Out)));
                 Assert.False(FormArray[5].DL_Form_Pntr.Visible);
             });
         }
