@@ -306,7 +306,7 @@ namespace DalsaBex
             Int64 Value;
             try
             {
-                Value = Convert.ToInt64(CC.Text, Bases[(int)Tmp.DispType]);
+                Value = Convert.ToInt64(CC.Text, Bases[(int)Tmp.DispType]) & ((1L << Tmp.NumBits) - 1);
             }
             catch
             {
@@ -1476,8 +1476,8 @@ namespace DalsaBex
         }
 
         /// <summary>
-        /// Decimal mode shows the magnitude only. SignedDecimal shows the raw bit value, so no sign
-        /// extension happens here.
+        /// Decimal mode shows the magnitude only. SignedDecimal takes the top one of NumBits bits as
+        /// the sign, so a raw 8-bit 251 shows as -5.
         /// </summary>
         private void DisplayToCTextInFormat(Int64 Value, Int32 NumBits, DisplayType_CText DT, TextBox TBControl)
         {
@@ -1491,7 +1491,7 @@ namespace DalsaBex
             }
             if (DT == DisplayType_CText.SignedDecimal)
             {
-                TBControl.Text = Convert.ToString(Value, 10);
+                TBControl.Text = Convert.ToString(Value >= (1L << (NumBits - 1)) ? Value - (1L << NumBits) : Value, 10);
             }
             if (DT == DisplayType_CText.Hex)
             {

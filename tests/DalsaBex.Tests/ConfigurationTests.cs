@@ -57,7 +57,7 @@ namespace DalsaBex.Tests
             Run(() =>
             {
                 LoadFile(S19);
-                Assert.Equal(new[] { "10100101", "100", "254", "BC", "ABCD", "1234", "On", "Auto", "Enable", "Follows", "42" },
+                Assert.Equal(new[] { "10100101", "100", "-2", "BC", "ABCD", "1234", "On", "Auto", "Enable", "Follows", "42" },
                     Enumerable.Range(0, 11).Select(i => Field(i).Text));
                 Assert.True(((CheckBox)Field(8)).Checked);
                 Assert.True(Field(9).Visible && Field(10).Visible);
@@ -170,6 +170,8 @@ namespace DalsaBex.Tests
                 Binary.Items[6].PerformClick();
                 Binary.Close();
                 Assert.Equal("A5", Field(0).Text);
+                Menu(2).Items[6].PerformClick();
+                Assert.Equal("FE", Field(2).Text);
                 Assert.Equal(new[] { false, false, false, false, false, false, true, false, false }, Binary.Items.Cast<ToolStripMenuItem>().Select(m => m.Checked));
             });
         }
