@@ -312,8 +312,9 @@ namespace DalsaBex
                 }
                 // After loading, the first tab page is selected. Pages are added in file order, so
                 // the last page would otherwise be the current one.
-                if (FormArray[Addr].TabPointer != null) {
-                    FormArray[Addr].TabPointer.SelectedIndex = 0;
+                TabControl Tabs = ConfigForm ? ConfigFormArray[Addr].TabPointer : FormArray[Addr].TabPointer;
+                if (Tabs != null) {
+                    Tabs.SelectedIndex = 0;
                 }
                 // This runs for both file types, so ConfigFormArray[Addr] must be set, which
                 // CreateForm does.
@@ -1478,8 +1479,14 @@ namespace DalsaBex
                         // The long is cast to int without a check, so the top byte of the value
                         // becomes alpha. For example "0xFFFF0000" gives 4294901760, which casts to
                         // -65536: opaque red. "0xFF0000" has an alpha of zero, so that colour is
-                        // fully transparent.
-                        ReturnColor = Color.FromArgb((int)(ConvertValue(Col)));
+                        // fully transparent. The upper-cased "0X" prefix is put back for
+                        // ConvertValue, and a value it cannot parse goes to the purple below.
+                        long Argb = ConvertValue(Col.Replace("0X", "0x"));
+                        if (Argb == -1)
+                        {
+                            throw new FormatException();
+                        }
+                        ReturnColor = Color.FromArgb((int)Argb);
                     }
                     catch
                     {

@@ -83,7 +83,7 @@ namespace DalsaBex.Tests
             {
                 WriteData("1234-5679.cfd",
                     "' diagnostics", "FORM,600,420", "TAB,Main,230,10,560,160", "FRAME,Values,5,5,300,120",
-                    "LABEL,Speed,10,10,60,14", "LABEL,Oops,1",
+                    "LABEL,Speed,10,10,60,14", ".BACKCOLOR,0xFF0000FF", "LABEL,Oops,1",
                     "BIT,Running,30,10,80,14,1,2,128,LE,LG",
                     "BWLTEXT,0,50,10,80,20,1,SW,3,1,0,D,0",
                     "BWLTEXT,0,50,100,80,20,1,W,5,0.5,10,D,0.0",
@@ -97,6 +97,7 @@ namespace DalsaBex.Tests
                 Assert.Equal(new[] { "Values", "Speed", "", "Running", "0", "0", "0" }, Page.Select(c => c.Text));
                 Assert.True(Pump(2000, () => Page[6].Text != "0"));
                 Assert.Equal(Color.Green, Page[2].BackColor);
+                Assert.Equal(Color.Blue.ToArgb(), Page[1].BackColor.ToArgb());
                 Assert.Equal(new[] { "-200", "261.5", "E" }, Page.Skip(4).Select(c => c.Text));
                 Click(Board, "StartDiag");
                 Assert.Equal("18EF05F9 5 FE 24 31 58 30", Traffic().Last());
