@@ -170,9 +170,9 @@ namespace DalsaBex.Tests
                 Binary.Items[6].PerformClick();
                 Binary.Close();
                 Assert.Equal("A5", Field(0).Text);
+                Assert.Equal(new[] { false, false, false, false, false, false, true, false, false }, Binary.Items.Cast<ToolStripMenuItem>().Select(m => m.Checked));
                 Menu(2).Items[6].PerformClick();
                 Assert.Equal("FE", Field(2).Text);
-                Assert.Equal(new[] { false, false, false, false, false, false, true, false, false }, Binary.Items.Cast<ToolStripMenuItem>().Select(m => m.Checked));
             });
         }
 
