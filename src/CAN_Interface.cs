@@ -46,10 +46,10 @@ namespace DalsaBex
         private const byte DB7 = 14;
 
         /// <summary>
-        /// CANStatus is the tick counter used by CANService. It starts at 900 so the first service
-        /// call runs a status check.
+        /// CANStatusTicks is the tick counter used by CANService. It starts at 900 so the first
+        /// service call runs a status check.
         /// </summary>
-        public static int CANStatus = 900;
+        public static int CANStatusTicks = 900;
         private static bool WasOK = false;
         private static bool Reinitialising = false;
         public static CANSTAT CANInterfaceStatus = CAN_Interface.CANSTAT.UNKNOWN;
@@ -346,16 +346,16 @@ namespace DalsaBex
         {
             // A count of 0 is reset to 900, which is above the threshold, so the next tick runs a
             // status check at once.
-            if (CANStatus == 0)
+            if (CANStatusTicks == 0)
             {
-                CANStatus = 900;
+                CANStatusTicks = 900;
             }
             // The threshold is 300 divided by the timer interval in ms. For intervals above 300
             // the result is 0, so every tick checks status.
-            if (++CANStatus > (300 / Main.CANFormPntr.timer1.Interval))// display status of can channel every N seconds (not 100% accurate)
+            if (++CANStatusTicks > (300 / Main.CANFormPntr.timer1.Interval))// display status of can channel every N seconds (not 100% accurate)
             {
                 CANCheckStatus(false);
-                CANStatus = 1; //restart count
+                CANStatusTicks = 1; //restart count
             }
             CheckForIncomingCANMessages();
         }
@@ -427,10 +427,10 @@ namespace DalsaBex
 
                     // Bytes 1-4 are combined big-endian. Example: 0x00 0x0F 0x42 0x40 gives
                     // 1000000.
-                    Pcode = (Int32)CANMess.Data[1] << 24;
-                    Pcode += (Int32)CANMess.Data[2] << 16;
-                    Pcode += (Int32)CANMess.Data[3] << 8;
-                    Pcode += (Int32)CANMess.Data[4];
+                    Pcode = CANMess.Data[1] << 24;
+                    Pcode += CANMess.Data[2] << 16;
+                    Pcode += CANMess.Data[3] << 8;
+                    Pcode += CANMess.Data[4];
                     // The number is padded to at least 8 characters. The first four are the board
                     // type and the last four are the part code, so 1000000 becomes " 1000000",
                     // type " 100" and code "0000".
@@ -512,10 +512,10 @@ namespace DalsaBex
                 }
                 // NameId is built from bits of data bytes 2-4 and is offset by 1024. Example:
                 // Data[2]=0x01, Data[3]=0x02, Data[4]=0x40 gives 1 + 1024 + 8 + 1 = 1034.
-                int NameId = (int)((CANMess.Data[2] & 0x3) + 1024 + (CANMess.Data[3] << 2) + ((CANMess.Data[4] & 0xc0) >> 6));
+                int NameId = (CANMess.Data[2] & 0x3) + 1024 + (CANMess.Data[3] << 2) + ((CANMess.Data[4] & 0xc0) >> 6);
                 // The identity number uses the low 6 bits of Data[4] and all of Data[5]-Data[7],
                 // which is 30 bits. Example: 0x01,0x02,0x03,0x04 gives 0x01020304.
-                uGUID = (int)(CANMess.Data[4] & 0x3f) << 24;
+                uGUID = (CANMess.Data[4] & 0x3f) << 24;
                 uGUID = uGUID + (CANMess.Data[5] << 16);
                 uGUID = uGUID + (CANMess.Data[6] << 8);
                 uGUID = uGUID + (CANMess.Data[7]);
@@ -538,9 +538,9 @@ namespace DalsaBex
             Mess.ID = Addr;
             Mess.ID = Mess.ID << 8;
             Mess.ID = Mess.ID | 0x18ef0000;
-            Mess.ID = Mess.ID | 0xf9;
-            // 0x05 equals PCodeResp. The node's reply is recognised by the same first byte.
-            Mess.Data[0] = 0x05;
+            Mess.ID = Mess.ID | MySrcAddr;
+            // The node's reply is recognised by the same first byte.
+            Mess.Data[0] = PCodeResp;
             Mess.DLC = 1;
             Mess.EID = true;
             Mess.RTR = false;
@@ -557,7 +557,7 @@ namespace DalsaBex
             // The broadcast request goes out under the same ID that incoming requests are matched
             // on, with our source address added.
             Mess.ID = RECCANWHOSTHERE;
-            Mess.ID = Mess.ID | 0xf9;
+            Mess.ID = Mess.ID | MySrcAddr;
             Mess.Data[0] = 0x00;
             Mess.Data[1] = 0xEE;
             Mess.Data[2] = 0x00;
@@ -576,7 +576,7 @@ namespace DalsaBex
             Mess.SendOption = 0x07;
             // Our own name-field reply is sent in answer to a who's-there message.
             Mess.ID = 0x18eeff00;
-            Mess.ID = Mess.ID | 0xf9;
+            Mess.ID = Mess.ID | MySrcAddr;
             Mess.Data[0] = 0x00;
             Mess.Data[1] = 0x00;
             Mess.Data[2] = 0xc0;
@@ -601,7 +601,7 @@ namespace DalsaBex
             Mess.SendOption = 0x07;
             // This addressing is the same as SendPCodeRequest. The first data byte marks the
             // payload as an ASCII command.
-            Mess.ID = ((Addr * 0x100) | 0x18ef0000) | 0xf9;
+            Mess.ID = ((Addr * 0x100) | 0x18ef0000) | MySrcAddr;
             Mess.Data[0] = ASCIICmdByte;
             Mess.Data[1] = 36; //DIAGREQUEST
             Mess.Data[2] = 49;//DIAGREQUEST
