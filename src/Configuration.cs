@@ -204,15 +204,15 @@ namespace DalsaBex
             ToolStripMenuItem mnuCopy = new ToolStripMenuItem("Copy");
             ToolStripMenuItem mnuPaste = new ToolStripMenuItem("Paste");
 
-            ToolStripMenuItem My_ = new ToolStripMenuItem(" ");
+            ToolStripMenuItem mnuSpacer1 = new ToolStripMenuItem(" ");
             ToolStripMenuItem mnuBinary = new ToolStripMenuItem("Binary");
             ToolStripMenuItem mnuDec = new ToolStripMenuItem("Decimal");
             ToolStripMenuItem mnuSignedDec = new ToolStripMenuItem("Signed Decimal");
             ToolStripMenuItem mnuHex = new ToolStripMenuItem("Hex");
-            ToolStripMenuItem My_2 = new ToolStripMenuItem(" ");
+            ToolStripMenuItem mnuSpacer2 = new ToolStripMenuItem(" ");
             ToolStripMenuItem mnuReset = new ToolStripMenuItem("Restore original value");
 
-            ctxMenu.Items.AddRange(new ToolStripItem[] { mnuCopy, mnuPaste, My_, mnuBinary, mnuDec, mnuSignedDec, mnuHex, My_2, mnuReset });
+            ctxMenu.Items.AddRange(new ToolStripItem[] { mnuCopy, mnuPaste, mnuSpacer1, mnuBinary, mnuDec, mnuSignedDec, mnuHex, mnuSpacer2, mnuReset });
 
             mnuBinary.Click += new System.EventHandler(mnuChangeDisplay_Click);
             mnuDec.Click += new System.EventHandler(mnuChangeDisplay_Click);
@@ -226,8 +226,8 @@ namespace DalsaBex
             mnuSignedDec.Name = "SignedDec";
             mnuHex.Name = "Hex";
 
-            My_.Enabled = false;
-            My_2.Enabled = false;
+            mnuSpacer1.Enabled = false;
+            mnuSpacer2.Enabled = false;
 
             DisplayType_CText DT = (DisplayType_CText)DefaultDisplay;
             switch (DT)
@@ -314,9 +314,9 @@ namespace DalsaBex
             }
             // Binary, Decimal, Signed Decimal and Hex stand at menu places 3 to 6, in enum order.
             Tmp.DispType = (DisplayType_CText)(ctxMenu.Items.IndexOf(mnuItem) - 3);
-            SkipMe = true;
+            SkipCTextModified = true;
             DisplayToCTextInFormat(Value, Tmp.NumBits, Tmp.DispType, CC);
-            SkipMe = false;
+            SkipCTextModified = false;
             foreach (ToolStripItem Item in ctxMenu.Items)
             {
                 if (Item is ToolStripMenuItem)
@@ -478,10 +478,10 @@ namespace DalsaBex
                 }
                 Int32 MemLoc = ((Tag_CheckBox_Properties)((System.Windows.Forms.CheckBox)sender).Tag).MemLoc;
                 Int32 SBit = ((Tag_CheckBox_Properties)((System.Windows.Forms.CheckBox)sender).Tag).SBit;
-                bool Toggle_2 = ((System.Windows.Forms.CheckBox)sender).Checked;
+                bool IsChecked = ((System.Windows.Forms.CheckBox)sender).Checked;
                 if (MemLoc != -1)
                 {
-                    if (Toggle_2)
+                    if (IsChecked)
                     {
                         SaveNewValueToMemoryList(MemLoc, 1, 1, SBit);
                     }
@@ -563,13 +563,13 @@ namespace DalsaBex
             return RetVal;
         }
 
-        public Boolean SkipMe = false;
+        public Boolean SkipCTextModified = false;
 
         /// <summary>
         /// Validates and normalises the text of a numeric field in its display format, colours it
         /// when it falls outside MinValue or MaxValue, and writes it to memory only when it is in
-        /// range. SkipMe guards against re-entry, because setting Text inside this handler raises
-        /// TextChanged again.
+        /// range. SkipCTextModified guards against re-entry, because setting Text inside this
+        /// handler raises TextChanged again.
         /// </summary>
         public void CText_Modified(Object sender, EventArgs e)
         {
@@ -577,9 +577,9 @@ namespace DalsaBex
             int MemValue = 0;
             Int64 Result=0;
 
-            if (!SkipMe)
+            if (!SkipCTextModified)
             {
-                SkipMe = true;
+                SkipCTextModified = true;
                 if (sender is System.Windows.Forms.TextBox)
                 {
 
@@ -726,16 +726,16 @@ namespace DalsaBex
                         }
                     }
                 }
-                SkipMe = false;
+                SkipCTextModified = false;
             }
         }
 
-        public Boolean SkipMe2 = false;
+        public Boolean SkipStrTextModified = false;
 
         /// <summary>
-        /// Writes a fixed-length text field byte by byte starting at MemLoc. SkipMe2 prevents
-        /// re-entry when the corrected text is put back into the box. The caret position is
-        /// restored afterwards.
+        /// Writes a fixed-length text field byte by byte starting at MemLoc. SkipStrTextModified
+        /// prevents re-entry when the corrected text is put back into the box. The caret position
+        /// is restored afterwards.
         /// </summary>
         public void StrText_Modified(Object sender, EventArgs e)
         {
@@ -743,9 +743,9 @@ namespace DalsaBex
             int MemValue = 0;
             int Start = 0;
 
-            if (!SkipMe2)
+            if (!SkipStrTextModified)
             {
-                SkipMe2 = true;
+                SkipStrTextModified = true;
                 if (sender.GetType() == typeof(StrTextBox))
                 {
                     WrkingStr = ((StrTextBox)sender).Text;
@@ -842,7 +842,7 @@ namespace DalsaBex
                         }
                     }
                 }
-                SkipMe2 = false;
+                SkipStrTextModified = false;
             }
         }
 
@@ -995,11 +995,11 @@ namespace DalsaBex
                     LResult = RetrieveValueFromList(MemLoc, SBit, NumBits);
                     if (LResult != -1)
                     {
-                        // SkipMe stops CText_Modified from reacting to this programmatic text
-                        // change and writing the value straight back.
-                        SkipMe = true;
+                        // SkipCTextModified stops CText_Modified from reacting to this programmatic
+                        // text change and writing the value straight back.
+                        SkipCTextModified = true;
                         DisplayToCTextInFormat(LResult, NumBits, ((Tag_CText_Properties)MyListControls[i].Value.Tag).DispType, (TextBox)MyListControls[i].Value);
-                        SkipMe = false;
+                        SkipCTextModified = false;
                     }
                     else
                     {
@@ -1032,9 +1032,9 @@ namespace DalsaBex
                     LResult = RetrieveBytesFromList(MemLoc, NumBytes, ref BList);
                     if (LResult != -1)
                     {
-                        SkipMe2 = true;
+                        SkipStrTextModified = true;
                         DisplayToStrTextInFormat(NumBytes, BList, ((Tag_StrText_Properties)MyListControls[i].Value.Tag).DispType, (StrTextBox)MyListControls[i].Value);
-                        SkipMe2 = false;
+                        SkipStrTextModified = false;
                     }
                     else
                     {
