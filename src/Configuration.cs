@@ -599,7 +599,7 @@ namespace DalsaBex
                                 {
                                     WrkingStr = WrkingStr.Replace(WrkingStr.Substring(i, 1), "0");
                                     ((System.Windows.Forms.TextBox)sender).Text = WrkingStr;
-                                    System.Media.SystemSounds.Beep.Play(); ;
+                                    System.Media.SystemSounds.Beep.Play();
                                 }
                             }
 
@@ -621,12 +621,12 @@ namespace DalsaBex
                                 {
                                     WrkingStr = WrkingStr.Replace(WrkingStr.Substring(i, 1), "0");
                                     ((System.Windows.Forms.TextBox)sender).Text = WrkingStr;
-                                    System.Media.SystemSounds.Beep.Play(); ;
+                                    System.Media.SystemSounds.Beep.Play();
                                 }
                             }
                             // The upper limit is 2^NumBits - 1. For example, with 8 bits, 256 is
                             // replaced by MaxValue.
-                            if (Convert.ToDouble(WrkingStr) >= Math.Pow(2, (double)NumBits))
+                            if (Convert.ToDouble(WrkingStr) >= Math.Pow(2, NumBits))
                             {
                                 System.Media.SystemSounds.Beep.Play();
                                 MessageBox.Show("Your new value cannot exceed the number of bits (" + NumBits.ToString() + ") that this entry is configured for", "Error");
@@ -647,22 +647,22 @@ namespace DalsaBex
                                     {
                                         WrkingStr = WrkingStr.Remove(i, 1).Insert(i, "0");
                                         ((System.Windows.Forms.TextBox)sender).Text = WrkingStr;
-                                        System.Media.SystemSounds.Beep.Play(); ;
+                                        System.Media.SystemSounds.Beep.Play();
                                     }
                                 }
                                 // The signed range for NumBits is -2^(n-1)..2^(n-1)-1. For
                                 // example, 8 bits gives -128..127.
-                                if (Convert.ToDouble(WrkingStr) >= Math.Pow(2, (double)NumBits) / 2)
+                                if (Convert.ToDouble(WrkingStr) >= Math.Pow(2, NumBits) / 2)
                                 {
                                     System.Media.SystemSounds.Beep.Play();
                                     MessageBox.Show("Your new value cannot exceed the number of bits (" + NumBits.ToString() + ") that this entry is configured for taking into account the MSb for negative values", "Error");
                                     ((System.Windows.Forms.TextBox)sender).Text = ((Tag_CText_Properties)((System.Windows.Forms.TextBox)sender).Tag).MaxValue.ToString();
                                 }
-                                else if (Math.Abs(Convert.ToDouble(WrkingStr)) > Math.Pow(2, (double)NumBits) / 2)
+                                else if (Math.Abs(Convert.ToDouble(WrkingStr)) > Math.Pow(2, NumBits) / 2)
                                 {
                                     System.Media.SystemSounds.Beep.Play();
                                     MessageBox.Show("Your new value cannot exceed the number of bits (" + NumBits.ToString() + ") that this entry is configured for taking into account the MSb for negative values", "Error");
-                                    ((System.Windows.Forms.TextBox)sender).Text = "-" + ((Math.Pow(2, (double)NumBits) / 2 - 1).ToString());
+                                    ((System.Windows.Forms.TextBox)sender).Text = "-" + ((Math.Pow(2, NumBits) / 2 - 1).ToString());
                                 }
                             }
                             if (!Int64.TryParse(((System.Windows.Forms.TextBox)sender).Text, out Result))
@@ -679,18 +679,18 @@ namespace DalsaBex
                                 {
                                     WrkingStr = WrkingStr.Replace(WrkingStr.Substring(i, 1), "0");
                                     ((System.Windows.Forms.TextBox)sender).Text = WrkingStr;
-                                    System.Media.SystemSounds.Beep.Play(); ;
+                                    System.Media.SystemSounds.Beep.Play();
                                 }
                             }
                             try
                             {
                                 // Text that does not parse as hex falls back to "0" via the catch
                                 // block.
-                                if (Convert.ToInt32(WrkingStr, 16) >= Math.Pow(2, (double)NumBits))
+                                if (Convert.ToInt32(WrkingStr, 16) >= Math.Pow(2, NumBits))
                                 {
                                     System.Media.SystemSounds.Beep.Play();
                                     MessageBox.Show("Your new value cannot exceed the number of bits (" + NumBits.ToString() + ") that this entry is configured for", "Error");
-                                    ((System.Windows.Forms.TextBox)sender).Text = Convert.ToString((Int32)(Math.Pow(2, (double)NumBits) - 1), 16).ToUpper();
+                                    ((System.Windows.Forms.TextBox)sender).Text = Convert.ToString((Int32)(Math.Pow(2, NumBits) - 1), 16).ToUpper();
                                 }
                             }
                             catch
@@ -786,7 +786,7 @@ namespace DalsaBex
                                 if (!System.Text.RegularExpressions.Regex.IsMatch(WrkingStr.Substring(i, 1), "[0-9a-fA-F\\s]"))
                                 {
                                     WrkingStr = WrkingStr.Replace(WrkingStr.Substring(i, 1), "F");
-                                    System.Media.SystemSounds.Beep.Play(); ;
+                                    System.Media.SystemSounds.Beep.Play();
                                 }
                             }
                             List<String> SList = new List<String>();
@@ -990,7 +990,7 @@ namespace DalsaBex
                 if (MyListControls[i].Value.GetType() == typeof(TextBox))
                 {
                     MemLoc = ((Tag_CText_Properties)MyListControls[i].Value.Tag).MemLoc;
-                    SBit = ((Int32)Math.Pow(2, (double)((Tag_CText_Properties)MyListControls[i].Value.Tag).SBit));
+                    SBit = ((Int32)Math.Pow(2, ((Tag_CText_Properties)MyListControls[i].Value.Tag).SBit));
                     NumBits = ((Tag_CText_Properties)MyListControls[i].Value.Tag).NumBits;
                     LResult = RetrieveValueFromList(MemLoc, SBit, NumBits);
                     if (LResult != -1)
@@ -1047,7 +1047,7 @@ namespace DalsaBex
                 if (MyListControls[i].Value is System.Windows.Forms.CheckBox)
                 {
                     MemLoc = ((Tag_CheckBox_Properties)MyListControls[i].Value.Tag).MemLoc;
-                    SBit = ((Int32)Math.Pow(2, (double)((Tag_CheckBox_Properties)MyListControls[i].Value.Tag).SBit));
+                    SBit = ((Int32)Math.Pow(2, ((Tag_CheckBox_Properties)MyListControls[i].Value.Tag).SBit));
 
                     LResult = RetrieveValueFromList(MemLoc, SBit, 1);
                     if (LResult != -1)
@@ -1069,7 +1069,7 @@ namespace DalsaBex
                 if (MyListControls[i].Value is System.Windows.Forms.ComboBox)
                 {
                     MemLoc = ((Tag_DropDown_Properties)MyListControls[i].Value.Tag).MemLoc;
-                    SBit = ((Int32)Math.Pow(2, (double)((Tag_DropDown_Properties)MyListControls[i].Value.Tag).SBit));
+                    SBit = ((Int32)Math.Pow(2, ((Tag_DropDown_Properties)MyListControls[i].Value.Tag).SBit));
                     NumBits = ((Tag_DropDown_Properties)MyListControls[i].Value.Tag).NumBits;
                     LResult = RetrieveValueFromList(MemLoc, SBit, NumBits);
                     if (LResult != -1)
@@ -1080,8 +1080,7 @@ namespace DalsaBex
                         {
                             if ((Tmp.ListName == Name) && (Tmp.Value == LResult))
                             {
-                                String TDesc = Tmp.Desc;
-                                ((System.Windows.Forms.ComboBox)MyListControls[i].Value).Text = TDesc;
+                                ((System.Windows.Forms.ComboBox)MyListControls[i].Value).Text = Tmp.Desc;
                             }
                         });
                     }
