@@ -231,7 +231,7 @@ namespace DalsaBex
         /// Adds a plain text box to an existing form. Does nothing and returns false when no form
         /// exists for tAddr.
         /// </summary>
-        public static bool AddDynTextBox(byte tAddr, int x, int y, int width, int height, string strng)
+        public static bool AddDynTextBox(byte tAddr, int x, int y, int width, int height, string Text)
         {
             if (FormArray[tAddr] != null)
             {
@@ -239,7 +239,7 @@ namespace DalsaBex
                 newTextBox.Size = new Size(width, height);
                 newTextBox.Location = new Point(x, y);
                 newTextBox.Tag = new TextBoxProperties { Addr = tAddr, Mode = 2 };
-                newTextBox.Text = strng;
+                newTextBox.Text = Text;
                 FormArray[tAddr].Controls.Add(newTextBox);
                 return true;
             }
@@ -346,7 +346,7 @@ namespace DalsaBex
             {
                 // Command words are matched after trimming and upper-casing, so any letter case is
                 // accepted in the file.
-                switch (StringList.ElementAt(0).ToString().Trim().ToUpper())
+                switch (StringList.ElementAt(0).Trim().ToUpper())
                 {
                     case "MESSAGE":
                         if (StringList.Count == 2)
@@ -850,7 +850,7 @@ namespace DalsaBex
                                         DispTypeVal = DisplayType_CText.Hex;
                                         break;
                                     default:
-                                        Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for DisplayType must be B/D/S/H, you provided " + StringList.ElementAt(9).ToString() + " in config line " + LineText + "\n\rSetting to Binary!");
+                                        Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for DisplayType must be B/D/S/H, you provided " + StringList.ElementAt(9) + " in config line " + LineText + "\n\rSetting to Binary!");
                                         DispTypeVal = 0;
                                         break;
                                 }
@@ -859,7 +859,7 @@ namespace DalsaBex
                                 if (NumBitsVal == 0 || NumBitsVal > 32)
                                 {
                                     NumBitsVal = 1;
-                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for NumBits must be between 1 and 32, you provided " + StringList.ElementAt(8).ToString() + " in config line " + LineText);
+                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for NumBits must be between 1 and 32, you provided " + StringList.ElementAt(8) + " in config line " + LineText);
                                 }
                                 bool TempReadOnly;
                                 // Only an exact "Y" makes the field read-only. The comparison is
@@ -881,12 +881,12 @@ namespace DalsaBex
                                 if (TempMinVal == -1)
                                 {
                                     TempMinVal = 0;
-                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for MinValue (" + StringList.ElementAt(10).ToString() + ") created an error in config line " + LineText);
+                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for MinValue (" + StringList.ElementAt(10) + ") created an error in config line " + LineText);
                                 }
                                 if (TempMaxVal == -1)
                                 {
                                     TempMaxVal = 0;
-                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for MaxValue (" + StringList.ElementAt(11).ToString() + ") created an error in config line " + LineText);
+                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, CText entry for MaxValue (" + StringList.ElementAt(11) + ") created an error in config line " + LineText);
                                 }
                                 TextBoxTemp.Tag = new Tag_CText_Properties {
                                     MemLoc = (int)(ConvertValue(StringList.ElementAt(6))),
@@ -956,7 +956,7 @@ namespace DalsaBex
                                         DispTypeVal = DisplayType_StrText.Hex;
                                         break;
                                     default:
-                                        Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, StrText entry for DisplayType must be A or H, you provided " + StringList.ElementAt(8).ToString() + " in config line " + LineText + "\n\rSetting to ASCII!");
+                                        Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, StrText entry for DisplayType must be A or H, you provided " + StringList.ElementAt(8) + " in config line " + LineText + "\n\rSetting to ASCII!");
                                         DispTypeVal = 0;
                                         break;
                                 }
@@ -965,7 +965,7 @@ namespace DalsaBex
                                 if (NumBytesVal == 0 || NumBytesVal > 255)
                                 {
                                     NumBytesVal = 1;
-                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, StrText entry for NumBytes must be between 1 and 255, you provided " + StringList.ElementAt(7).ToString() + " in config line " + LineText);
+                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, StrText entry for NumBytes must be between 1 and 255, you provided " + StringList.ElementAt(7) + " in config line " + LineText);
                                 }
                                 bool TempReadOnly;
                                 // Only an exact "Y" makes the field read-only, and a read-only
@@ -1022,7 +1022,7 @@ namespace DalsaBex
                                 if (NumBitsVal == 0 || NumBitsVal > 32)
                                 {
                                     NumBitsVal = 1;
-                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, DropDown entry for NumBits must be between 1 and 32, you provided " + StringList.ElementAt(8).ToString() + " in config line " + LineText);
+                                    Main.ErrorFormPntr.SetErrorMessage("A warning occured within ProcessCommand, DropDown entry for NumBits must be between 1 and 32, you provided " + StringList.ElementAt(8) + " in config line " + LineText);
                                 }
                                 string EnablerName = "";
                                 bool EnablerInvert = false;
@@ -1161,7 +1161,7 @@ namespace DalsaBex
                     case ".ALIGNMENT":
                         HorizontalAlignment Halign = HorizontalAlignment.Center; //30Oct18
                         ContentAlignment Lalign = ContentAlignment.MiddleCenter; //30Oct18
-                        switch (StringList.ElementAt(1).ToString().Trim().ToUpper())
+                        switch (StringList.ElementAt(1).Trim().ToUpper())
                         {
                             case "L":
                                 Halign = HorizontalAlignment.Left;
@@ -1206,7 +1206,7 @@ namespace DalsaBex
                     // panels, check boxes and combo boxes take it. A tab control only gets a
                     // warning.
                     case ".BACKCOLOR":
-                        Color TempBackColor = ConvertColor(StringList.ElementAt(1).ToString().Trim().ToUpper());
+                        Color TempBackColor = ConvertColor(StringList.ElementAt(1).Trim().ToUpper());
                         if (!ConfigForm){
                             LastControl = FormArray[Addr].GetLastControl();
                         }
@@ -1244,7 +1244,7 @@ namespace DalsaBex
                         break;
                     // Same targets and the same tab warning as .BACKCOLOR.
                     case ".FORECOLOR":
-                        Color TempForeColor = ConvertColor(StringList.ElementAt(1).ToString().Trim().ToUpper());
+                        Color TempForeColor = ConvertColor(StringList.ElementAt(1).Trim().ToUpper());
                         if (!ConfigForm){
                             LastControl = FormArray[Addr].GetLastControl();
                         }
