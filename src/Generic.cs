@@ -1,4 +1,3 @@
-using CyUSB;
 using System;
 using System.IO;
 using System.Windows.Forms;
@@ -28,7 +27,7 @@ namespace DalsaBex
                 {
                     // Last resort: a folder under the user's local application data, which this
                     // method does not create.
-                    s = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData).ToString();
+                    s = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                     s = s + @"\Akron Brass\SolteLor";
                     // The static flag limits the warning to once per process, even though every
                     // call that reaches the fallback recomputes the path.
@@ -115,16 +114,16 @@ namespace DalsaBex
 
             if (objRegistryKey != null)
             {
-                object @value;
+                object Value;
 
-                @value = objRegistryKey.GetValue(Key, Default);
+                Value = objRegistryKey.GetValue(Key, Default);
                 objRegistryKey.Close();
                 // If the key exists but the value is missing, Default is returned; a stored value
                 // that is not a string returns null rather than Default.
-                if (@value != null)
+                if (Value != null)
                 {
-                    if (@value is String)
-                        return (string)@value;
+                    if (Value is String)
+                        return (string)Value;
                     return null;
                 }
                 return null;
