@@ -1111,16 +1111,17 @@ namespace DalsaBex
                         }
                         break;
                     // Adds one entry to a named drop-down list: list name, display text, value
-                    // (hex allowed) and enabled flag. There is no field-count check, so a short
-                    // line throws and is reported by the catch below.
+                    // (hex allowed) and the flag that allows the entry to be chosen in more than
+                    // one box of the list. There is no field-count check, so a short line throws
+                    // and is reported by the catch below.
                     case "DROPLIST":
-                        bool TempEnabled = false;
+                        bool TempAllowDup = false;
                         // Unlike the read-only flags, this "Y" test ignores letter case.
                         if (StringList.ElementAt(4).Trim().ToUpper() == "Y")
                         {
-                            TempEnabled = true;
+                            TempAllowDup = true;
                         }
-                        ConfigFormArray[Addr].AddNewDropDownListEntry(StringList.ElementAt(1).Trim(), StringList.ElementAt(2), (int)(ConvertValue(StringList.ElementAt(3))), TempEnabled);
+                        ConfigFormArray[Addr].AddNewDropDownListEntry(StringList.ElementAt(1).Trim(), StringList.ElementAt(2), (int)(ConvertValue(StringList.ElementAt(3))), TempAllowDup);
                         break;
                     // Sets the configuration memory window: start, size and modification offset. A
                     // start or size that fails to parse falls back to 0x800 or 0xFF. A failed
